@@ -1,0 +1,14 @@
+using System.Reflection;
+
+namespace Talmevio
+{
+    internal static class AssemblyInfo
+    {
+        internal const string AssemblyFileVersion = "2.0.3.0";
+        internal const string AssemblyTitle = "PRISAVEX Wrapper";
+        internal const string AssemblyDescription = "PRISAVEX Wrapper - Module";
+        internal const string AssemblyCompany = "Talmevio Technologies GmbH";
+        internal const string AssemblyProduct = "PRISAVEX Wrapper - Library";
+        internal const string AssemblyCopyright = "Copyright ©  2023";
+    }
+}
