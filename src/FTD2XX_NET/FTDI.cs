@@ -16,6 +16,8 @@ namespace FTD2XX_NET
 
         // FT function delegates
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
+        private delegate FT_STATUS tFT_Close(IntPtr ftHandle);
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate FT_STATUS tFT_OpenEx(String devstring, uint dwFlags, ref IntPtr ftHandle);
         /// <summary>
         /// StdCall on every delegate must match the convention the driver exports; a mismatch

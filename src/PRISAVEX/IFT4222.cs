@@ -1,5 +1,5 @@
 using System;
-using GARTABEX;
+using static PRISAVEX.GARTABEX;
 
 namespace PRISAVEX
 {

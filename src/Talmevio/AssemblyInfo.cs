@@ -1,5 +1,13 @@
 using System.Reflection;
 
+[assembly: AssemblyTitle(Talmevio.AssemblyInfo.AssemblyTitle)]
+[assembly: AssemblyDescription(Talmevio.AssemblyInfo.AssemblyDescription)]
+[assembly: AssemblyCompany(Talmevio.AssemblyInfo.AssemblyCompany)]
+[assembly: AssemblyProduct(Talmevio.AssemblyInfo.AssemblyProduct)]
+[assembly: AssemblyCopyright(Talmevio.AssemblyInfo.AssemblyCopyright)]
+[assembly: AssemblyFileVersion(Talmevio.AssemblyInfo.AssemblyFileVersion)]
+[assembly: AssemblyInformationalVersion(Talmevio.GitInformation.GitInfo.BuildDescription + "+" + Talmevio.GitInformation.GitInfo.BuildHashShort)]
+
 namespace Talmevio
 {
     internal static class AssemblyInfo
