@@ -16,6 +16,18 @@ enum
     FT4222_INVALID_HANDLE = 1,
     FT4222_DEVICE_NOT_FOUND = 2,
     FT4222_DEVICE_NOT_OPENED = 3,
+    FT4222_INSUFFICIENT_RESOURCES = 5,
+    FT4222_INVALID_PARAMETER = 6,
+    FT4222_IS_NOT_SPI_MODE = 1003,
+    FT4222_IS_NOT_I2C_MODE = 1004,
+    FT4222_IS_NOT_SPI_SINGLE_MODE = 1005,
+    FT4222_IS_NOT_SPI_MULTI_MODE = 1006,
+    FT4222_WRONG_I2C_ADDR = 1007,
+    FT4222_EXCEEDED_MAX_TRANSFER_SIZE = 1010,
+    FT4222_GPIO_NOT_SUPPORTED_IN_THIS_MODE = 1013,
+    FT4222_GPIO_EXCEEDED_MAX_PORTNUM = 1014,
+    FT4222_GPIO_WRITE_NOT_SUPPORTED = 1015,
+    FT4222_GPIO_INPUT_NOT_SUPPORTED = 1020,
 };
 
 #define DESCRIPTION "FT4222 A"
@@ -24,9 +36,35 @@ enum
 
 enum { OPEN_BY_SERIAL_NUMBER = 1, OPEN_BY_DESCRIPTION = 2, OPEN_BY_LOCATION = 4 };
 
+/* The size of the device's transfer buffer: the longest single transfer. */
+#define MAX_TRANSFER 512
+#define SYS_CLK_60 0
+#define CHIP_VERSION 0x42220001u
+#define DLL_VERSION 0x01000000u
+
+enum { MODE_NONE, MODE_SPI_MASTER, MODE_SPI_SLAVE, MODE_I2C_MASTER, MODE_I2C_SLAVE, MODE_GPIO };
+
+/* Bytes waiting to be read back, oldest first. */
+typedef struct
+{
+    uint8_t data[8 * MAX_TRANSFER];
+    size_t length;
+} queue;
+
 typedef struct
 {
     int open;
+    int mode;
+    int clock, wake_up_interrupt, interrupt_trigger, suspend_out;
+    uint32_t event_mask;
+    void *event_param;
+    /* SPI master: the bus is looped back, so what is written waits here to be read. */
+    int spi_lines;
+    queue spi_echo;
+    /* SPI slave: the master on the other side sends back what the slave writes. */
+    int spi_slave_protocol, spi_slave_cpol, spi_slave_cpha, spi_slave_quick_response;
+    queue spi_slave_rx;
+    int driving_strength[3];
 } device;
 
 static device the_device;
@@ -36,6 +74,7 @@ static int open_device(void **handle)
     if (the_device.open)
         return FT4222_DEVICE_NOT_OPENED;
     memset(&the_device, 0, sizeof the_device);
+    the_device.clock = SYS_CLK_60;
     the_device.open = 1;
     *handle = &the_device;
     return FT4222_OK;
@@ -61,5 +100,288 @@ int FT_Close(device *ftHandle)
     if (ftHandle == NULL || !ftHandle->open)
         return FT4222_INVALID_HANDLE;
     ftHandle->open = 0;
+    return FT4222_OK;
+}
+
+/* The chip. */
+
+static size_t queue_put(queue *q, const uint8_t *data, size_t length)
+{
+    if (length > sizeof q->data - q->length)
+        length = sizeof q->data - q->length;
+    memcpy(q->data + q->length, data, length);
+    q->length += length;
+    return length;
+}
+
+/* Takes up to length bytes and gives how many it took. */
+static size_t queue_take(queue *q, uint8_t *data, size_t length)
+{
+    if (length > q->length)
+        length = q->length;
+    memcpy(data, q->data, length);
+    memmove(q->data, q->data + length, q->length - length);
+    q->length -= length;
+    return length;
+}
+
+#define DEVICE(h)                        \
+    if (h == NULL || !h->open)           \
+        return FT4222_INVALID_HANDLE;
+#define IN_MODE(h, m, status)            \
+    DEVICE(h)                            \
+    if (h->mode != m)                    \
+        return status;
+#define TRANSFER(length)                 \
+    if ((length) > MAX_TRANSFER)         \
+        return FT4222_EXCEEDED_MAX_TRANSFER_SIZE;
+
+int FT4222_UnInitialize(device *h)
+{
+    DEVICE(h)
+    h->mode = MODE_NONE;
+    return FT4222_OK;
+}
+
+int FT4222_ChipReset(device *h)
+{
+    DEVICE(h)
+    h->mode = MODE_NONE;
+    h->clock = SYS_CLK_60;
+    return FT4222_OK;
+}
+
+int FT4222_SetClock(device *h, int clk)
+{
+    DEVICE(h)
+    if (clk < 0 || clk > 3)
+        return FT4222_INVALID_PARAMETER;
+    h->clock = clk;
+    return FT4222_OK;
+}
+
+int FT4222_GetClock(device *h, int *clk)
+{
+    DEVICE(h)
+    *clk = h->clock;
+    return FT4222_OK;
+}
+
+int FT4222_SetWakeUpInterrupt(device *h, int enable)
+{
+    DEVICE(h)
+    h->wake_up_interrupt = enable;
+    return FT4222_OK;
+}
+
+int FT4222_SetInterruptTrigger(device *h, int trigger)
+{
+    DEVICE(h)
+    h->interrupt_trigger = trigger;
+    return FT4222_OK;
+}
+
+int FT4222_SetSuspendOut(device *h, int enable)
+{
+    DEVICE(h)
+    h->suspend_out = enable;
+    return FT4222_OK;
+}
+
+int FT4222_SetEventNotification(device *h, uint32_t mask, void *param)
+{
+    DEVICE(h)
+    h->event_mask = mask;
+    h->event_param = param;
+    return FT4222_OK;
+}
+
+int FT4222_GetMaxTransferSize(device *h, uint16_t *maxSize)
+{
+    DEVICE(h)
+    *maxSize = MAX_TRANSFER;
+    return FT4222_OK;
+}
+
+typedef struct
+{
+    uint32_t chipVersion;
+    uint32_t dllVersion;
+} version;
+
+int FT4222_GetVersion(device *h, version *v)
+{
+    DEVICE(h)
+    v->chipVersion = CHIP_VERSION;
+    v->dllVersion = DLL_VERSION;
+    return FT4222_OK;
+}
+
+/* SPI master, with MISO wired to MOSI. */
+
+static int valid_lines(int lines)
+{
+    return lines == 1 || lines == 2 || lines == 4;
+}
+
+int FT4222_SPIMaster_Init(device *h, int lines, int clock, int cpol, int cpha, uint8_t ssoMap)
+{
+    DEVICE(h)
+    if (!valid_lines(lines) || clock < 1 || clock > 9 || (cpol != 0 && cpol != 1) || (cpha != 0 && cpha != 1))
+        return FT4222_INVALID_PARAMETER;
+    h->mode = MODE_SPI_MASTER;
+    h->spi_lines = lines;
+    h->spi_echo.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPIMaster_SetLines(device *h, int lines)
+{
+    IN_MODE(h, MODE_SPI_MASTER, FT4222_IS_NOT_SPI_MODE)
+    if (!valid_lines(lines))
+        return FT4222_INVALID_PARAMETER;
+    h->spi_lines = lines;
+    return FT4222_OK;
+}
+
+#define SPI_SINGLE(h, length)                              \
+    IN_MODE(h, MODE_SPI_MASTER, FT4222_IS_NOT_SPI_MODE)    \
+    if (h->spi_lines != 1)                                 \
+        return FT4222_IS_NOT_SPI_SINGLE_MODE;              \
+    TRANSFER(length)
+
+int FT4222_SPIMaster_SingleWrite(device *h, const uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred, int isEndTransaction)
+{
+    SPI_SINGLE(h, size)
+    if (queue_put(&h->spi_echo, buffer, size) < size)
+        return FT4222_INSUFFICIENT_RESOURCES;
+    *sizeTransferred = size;
+    if (isEndTransaction)
+        h->spi_echo.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPIMaster_SingleRead(device *h, uint8_t *buffer, uint16_t size, uint16_t *sizeOfRead, int isEndTransaction)
+{
+    SPI_SINGLE(h, size)
+    size_t taken = queue_take(&h->spi_echo, buffer, size);
+    memset(buffer + taken, 0, size - taken);
+    *sizeOfRead = size;
+    if (isEndTransaction)
+        h->spi_echo.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPIMaster_SingleReadWrite(device *h, uint8_t *readBuffer, const uint8_t *writeBuffer, uint16_t size, uint16_t *sizeTransferred, int isEndTransaction)
+{
+    SPI_SINGLE(h, size)
+    memmove(readBuffer, writeBuffer, size);
+    *sizeTransferred = size;
+    if (isEndTransaction)
+        h->spi_echo.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPIMaster_MultiReadWrite(device *h, uint8_t *readBuffer, const uint8_t *writeBuffer, uint8_t singleWriteBytes, uint16_t multiWriteBytes, uint16_t multiReadBytes, uint32_t *sizeOfRead)
+{
+    IN_MODE(h, MODE_SPI_MASTER, FT4222_IS_NOT_SPI_MODE)
+    if (h->spi_lines == 1)
+        return FT4222_IS_NOT_SPI_MULTI_MODE;
+    size_t written = (size_t)singleWriteBytes + multiWriteBytes;
+    TRANSFER(written)
+    TRANSFER(multiReadBytes)
+    for (size_t i = 0; i < multiReadBytes; i++)
+        readBuffer[i] = i < written ? writeBuffer[i] : 0;
+    *sizeOfRead = multiReadBytes;
+    return FT4222_OK;
+}
+
+/* SPI slave: the master on the other side sends back each byte the slave writes. */
+
+int FT4222_SPISlave_InitEx(device *h, int protocol)
+{
+    DEVICE(h)
+    h->mode = MODE_SPI_SLAVE;
+    h->spi_slave_protocol = protocol;
+    h->spi_slave_rx.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPISlave_Init(device *h)
+{
+    return FT4222_SPISlave_InitEx(h, 0);
+}
+
+int FT4222_SPISlave_SetMode(device *h, int cpol, int cpha)
+{
+    IN_MODE(h, MODE_SPI_SLAVE, FT4222_IS_NOT_SPI_MODE)
+    h->spi_slave_cpol = cpol;
+    h->spi_slave_cpha = cpha;
+    return FT4222_OK;
+}
+
+int FT4222_SPISlave_RxQuickResponse(device *h, int enable)
+{
+    IN_MODE(h, MODE_SPI_SLAVE, FT4222_IS_NOT_SPI_MODE)
+    h->spi_slave_quick_response = enable;
+    return FT4222_OK;
+}
+
+int FT4222_SPISlave_Write(device *h, const uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    IN_MODE(h, MODE_SPI_SLAVE, FT4222_IS_NOT_SPI_MODE)
+    TRANSFER(size)
+    if (queue_put(&h->spi_slave_rx, buffer, size) < size)
+        return FT4222_INSUFFICIENT_RESOURCES;
+    *sizeTransferred = size;
+    return FT4222_OK;
+}
+
+int FT4222_SPISlave_GetRxStatus(device *h, uint16_t *rxSize)
+{
+    IN_MODE(h, MODE_SPI_SLAVE, FT4222_IS_NOT_SPI_MODE)
+    *rxSize = (uint16_t)h->spi_slave_rx.length;
+    return FT4222_OK;
+}
+
+int FT4222_SPISlave_Read(device *h, uint8_t *buffer, uint16_t size, uint16_t *sizeOfRead)
+{
+    IN_MODE(h, MODE_SPI_SLAVE, FT4222_IS_NOT_SPI_MODE)
+    TRANSFER(size)
+    *sizeOfRead = (uint16_t)queue_take(&h->spi_slave_rx, buffer, size);
+    return FT4222_OK;
+}
+
+/* SPI housekeeping, in either SPI mode. */
+
+#define IN_SPI_MODE(h)                                                \
+    DEVICE(h)                                                         \
+    if (h->mode != MODE_SPI_MASTER && h->mode != MODE_SPI_SLAVE)      \
+        return FT4222_IS_NOT_SPI_MODE;
+
+int FT4222_SPI_Reset(device *h)
+{
+    IN_SPI_MODE(h)
+    h->spi_echo.length = 0;
+    h->spi_slave_rx.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_SPI_ResetTransaction(device *h, uint8_t spiIdx)
+{
+    IN_SPI_MODE(h)
+    if (spiIdx > 3)
+        return FT4222_INVALID_PARAMETER;
+    return FT4222_SPI_Reset(h);
+}
+
+int FT4222_SPI_SetDrivingStrength(device *h, int clkStrength, int ioStrength, int ssoStrength)
+{
+    IN_SPI_MODE(h)
+    int strengths[3] = { clkStrength, ioStrength, ssoStrength };
+    for (int i = 0; i < 3; i++)
+        if (strengths[i] < 0 || strengths[i] > 3)
+            return FT4222_INVALID_PARAMETER;
+    memcpy(h->driving_strength, strengths, sizeof strengths);
     return FT4222_OK;
 }
