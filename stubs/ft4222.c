@@ -65,6 +65,22 @@ typedef struct
     int spi_slave_protocol, spi_slave_cpol, spi_slave_cpha, spi_slave_quick_response;
     queue spi_slave_rx;
     int driving_strength[3];
+    /* I2C master: each 7-bit address holds a mailbox; held while a transfer left out STOP. */
+    struct
+    {
+        uint8_t data[MAX_TRANSFER];
+        uint16_t length;
+    } mailbox[0x80];
+    int i2c_bus_held;
+    /* I2C slave: the master on the other side writes back what the slave writes. */
+    uint8_t i2c_slave_address, i2c_slave_response_word;
+    int i2c_slave_clock_stretch;
+    queue i2c_slave_rx;
+    /* GPIO: port 0 is wired to port 1, port 2 to port 3. Each port queues its trigger events. */
+    int gpio_direction[4], gpio_level[4], gpio_trigger[4];
+    uint32_t gpio_events[4][64];
+    size_t gpio_event_count[4];
+    int gpio_wave_form_mode;
 } device;
 
 static device the_device;
@@ -383,5 +399,251 @@ int FT4222_SPI_SetDrivingStrength(device *h, int clkStrength, int ioStrength, in
         if (strengths[i] < 0 || strengths[i] > 3)
             return FT4222_INVALID_PARAMETER;
     memcpy(h->driving_strength, strengths, sizeof strengths);
+    return FT4222_OK;
+}
+
+/* I2C master. */
+
+#define I2C_CONDITION_STOP 0x04
+#define I2C_IDLE 0x20
+#define I2C_BUS_BUSY 0x40
+
+#define I2C_TRANSFER(h, address, length)                     \
+    IN_MODE(h, MODE_I2C_MASTER, FT4222_IS_NOT_I2C_MODE)      \
+    if (address > 0x7F)                                      \
+        return FT4222_WRONG_I2C_ADDR;                        \
+    TRANSFER(length)
+
+int FT4222_I2CMaster_Init(device *h, uint32_t kbps)
+{
+    DEVICE(h)
+    if (kbps < 60 || kbps > 3400)
+        return FT4222_INVALID_PARAMETER;
+    h->mode = MODE_I2C_MASTER;
+    h->i2c_bus_held = 0;
+    return FT4222_OK;
+}
+
+int FT4222_I2CMaster_WriteEx(device *h, uint16_t address, uint8_t flag, const uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    I2C_TRANSFER(h, address, size)
+    memcpy(h->mailbox[address].data, buffer, size);
+    h->mailbox[address].length = size;
+    *sizeTransferred = size;
+    h->i2c_bus_held = !(flag & I2C_CONDITION_STOP);
+    return FT4222_OK;
+}
+
+int FT4222_I2CMaster_ReadEx(device *h, uint16_t address, uint8_t flag, uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    I2C_TRANSFER(h, address, size)
+    uint16_t stored = h->mailbox[address].length < size ? h->mailbox[address].length : size;
+    memcpy(buffer, h->mailbox[address].data, stored);
+    memset(buffer + stored, 0, size - stored);
+    *sizeTransferred = size;
+    h->i2c_bus_held = !(flag & I2C_CONDITION_STOP);
+    return FT4222_OK;
+}
+
+/* A plain transfer sends START and STOP. */
+int FT4222_I2CMaster_Write(device *h, uint16_t address, const uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    return FT4222_I2CMaster_WriteEx(h, address, I2C_CONDITION_STOP, buffer, size, sizeTransferred);
+}
+
+int FT4222_I2CMaster_Read(device *h, uint16_t address, uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    return FT4222_I2CMaster_ReadEx(h, address, I2C_CONDITION_STOP, buffer, size, sizeTransferred);
+}
+
+int FT4222_I2CMaster_GetStatus(device *h, uint8_t *controllerStatus)
+{
+    IN_MODE(h, MODE_I2C_MASTER, FT4222_IS_NOT_I2C_MODE)
+    *controllerStatus = h->i2c_bus_held ? I2C_BUS_BUSY : I2C_IDLE;
+    return FT4222_OK;
+}
+
+int FT4222_I2CMaster_Reset(device *h)
+{
+    IN_MODE(h, MODE_I2C_MASTER, FT4222_IS_NOT_I2C_MODE)
+    h->i2c_bus_held = 0;
+    return FT4222_OK;
+}
+
+/* I2C slave. */
+
+#define IN_I2C_SLAVE_MODE(h) IN_MODE(h, MODE_I2C_SLAVE, FT4222_IS_NOT_I2C_MODE)
+
+int FT4222_I2CSlave_Init(device *h)
+{
+    DEVICE(h)
+    h->mode = MODE_I2C_SLAVE;
+    h->i2c_slave_address = 0x40;
+    h->i2c_slave_rx.length = 0;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_SetAddress(device *h, uint8_t addr)
+{
+    IN_I2C_SLAVE_MODE(h)
+    if (addr > 0x7F)
+        return FT4222_WRONG_I2C_ADDR;
+    h->i2c_slave_address = addr;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_GetAddress(device *h, uint8_t *addr)
+{
+    IN_I2C_SLAVE_MODE(h)
+    *addr = h->i2c_slave_address;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_SetClockStretch(device *h, int enable)
+{
+    IN_I2C_SLAVE_MODE(h)
+    h->i2c_slave_clock_stretch = enable;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_SetRespWord(device *h, uint8_t responseWord)
+{
+    IN_I2C_SLAVE_MODE(h)
+    h->i2c_slave_response_word = responseWord;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_Write(device *h, const uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    IN_I2C_SLAVE_MODE(h)
+    TRANSFER(size)
+    if (queue_put(&h->i2c_slave_rx, buffer, size) < size)
+        return FT4222_INSUFFICIENT_RESOURCES;
+    *sizeTransferred = size;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_GetRxStatus(device *h, uint16_t *rxSize)
+{
+    IN_I2C_SLAVE_MODE(h)
+    *rxSize = (uint16_t)h->i2c_slave_rx.length;
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_Read(device *h, uint8_t *buffer, uint16_t size, uint16_t *sizeTransferred)
+{
+    IN_I2C_SLAVE_MODE(h)
+    TRANSFER(size)
+    *sizeTransferred = (uint16_t)queue_take(&h->i2c_slave_rx, buffer, size);
+    return FT4222_OK;
+}
+
+int FT4222_I2CSlave_Reset(device *h)
+{
+    IN_I2C_SLAVE_MODE(h)
+    h->i2c_slave_rx.length = 0;
+    return FT4222_OK;
+}
+
+/* GPIO. */
+
+#define GPIO_OUTPUT 0
+#define GPIO_TRIGGER_RISING 0x01
+#define GPIO_TRIGGER_FALLING 0x02
+#define GPIO_TRIGGER_LEVEL_HIGH 0x04
+#define GPIO_TRIGGER_LEVEL_LOW 0x08
+
+#define GPIO_PORT(h, port)                                                  \
+    IN_MODE(h, MODE_GPIO, FT4222_GPIO_NOT_SUPPORTED_IN_THIS_MODE)           \
+    if (port < 0 || port > 3)                                               \
+        return FT4222_GPIO_EXCEEDED_MAX_PORTNUM;
+
+/* An output gives its own level, an input its partner's (low when both are inputs). */
+static int gpio_level(device *h, int port)
+{
+    if (h->gpio_direction[port] == GPIO_OUTPUT)
+        return h->gpio_level[port];
+    int partner = port ^ 1;
+    return h->gpio_direction[partner] == GPIO_OUTPUT ? h->gpio_level[partner] : 0;
+}
+
+static void gpio_queue(device *h, int port, uint32_t trigger)
+{
+    if ((h->gpio_trigger[port] & trigger) && h->gpio_event_count[port] < 64)
+        h->gpio_events[port][h->gpio_event_count[port]++] = trigger;
+}
+
+int FT4222_GPIO_Init(device *h, const int *gpioDir)
+{
+    DEVICE(h)
+    h->mode = MODE_GPIO;
+    for (int port = 0; port < 4; port++)
+    {
+        h->gpio_direction[port] = gpioDir[port];
+        h->gpio_level[port] = 0;
+        h->gpio_trigger[port] = 0;
+        h->gpio_event_count[port] = 0;
+    }
+    return FT4222_OK;
+}
+
+int FT4222_GPIO_Write(device *h, int port, int value)
+{
+    GPIO_PORT(h, port)
+    if (h->gpio_direction[port] != GPIO_OUTPUT)
+        return FT4222_GPIO_WRITE_NOT_SUPPORTED;
+    int partner = port ^ 1, before = gpio_level(h, partner);
+    h->gpio_level[port] = value != 0;
+    int after = gpio_level(h, partner);
+    if (h->gpio_direction[partner] != GPIO_OUTPUT && after != before)
+    {
+        gpio_queue(h, partner, after ? GPIO_TRIGGER_RISING : GPIO_TRIGGER_FALLING);
+        gpio_queue(h, partner, after ? GPIO_TRIGGER_LEVEL_HIGH : GPIO_TRIGGER_LEVEL_LOW);
+    }
+    return FT4222_OK;
+}
+
+int FT4222_GPIO_Read(device *h, int port, int *value)
+{
+    GPIO_PORT(h, port)
+    *value = gpio_level(h, port);
+    return FT4222_OK;
+}
+
+int FT4222_GPIO_SetInputTrigger(device *h, int port, int trigger)
+{
+    GPIO_PORT(h, port)
+    if (h->gpio_direction[port] == GPIO_OUTPUT)
+        return FT4222_GPIO_INPUT_NOT_SUPPORTED;
+    h->gpio_trigger[port] = trigger;
+    return FT4222_OK;
+}
+
+/* The queue's size in bytes, 4 an event. */
+int FT4222_GPIO_GetTriggerStatus(device *h, int port, uint16_t *queueSize)
+{
+    GPIO_PORT(h, port)
+    *queueSize = (uint16_t)(h->gpio_event_count[port] * sizeof(uint32_t));
+    return FT4222_OK;
+}
+
+/* Takes readSize bytes of events, oldest first, and gives the bytes taken. */
+int FT4222_GPIO_ReadTriggerQueue(device *h, int port, uint32_t *events, uint16_t readSize, uint16_t *sizeofRead)
+{
+    GPIO_PORT(h, port)
+    size_t count = readSize / sizeof(uint32_t), *stored = &h->gpio_event_count[port];
+    if (count > *stored)
+        count = *stored;
+    memcpy(events, h->gpio_events[port], count * sizeof(uint32_t));
+    memmove(h->gpio_events[port], h->gpio_events[port] + count, (*stored - count) * sizeof(uint32_t));
+    *stored -= count;
+    *sizeofRead = (uint16_t)(count * sizeof(uint32_t));
+    return FT4222_OK;
+}
+
+int FT4222_GPIO_SetWaveFormMode(device *h, int enable)
+{
+    IN_MODE(h, MODE_GPIO, FT4222_GPIO_NOT_SUPPORTED_IN_THIS_MODE)
+    h->gpio_wave_form_mode = enable;
     return FT4222_OK;
 }

@@ -1229,11 +1229,11 @@ namespace PRISAVEX
                 int countOfStoredEvents = 0;
                 ftStatus = this.FT4222_GPIO_GetTriggerEventsCount(portNum, ref countOfStoredEvents);
                 arrayOfTriggerEvents = new GPIO_Trigger[countOfStoredEvents];
-                int iSize = Marshal.SizeOf(arrayOfTriggerEvents);
+                // Each event is a 4-byte value.
+                int iSize = arrayOfTriggerEvents.Length * sizeof(int);
                 if (0 < iSize)
                 {
                     IntPtr ptrArrayOfTriggerEvents = Marshal.AllocHGlobal(iSize);
-                    Marshal.StructureToPtr(arrayOfTriggerEvents, ptrArrayOfTriggerEvents, false);
                     if (ftHandle != IntPtr.Zero)
                     {
                         UInt16 sizeofRead = 0;
@@ -1241,7 +1241,8 @@ namespace PRISAVEX
                                         ftHandle, portNum, ptrArrayOfTriggerEvents, (UInt16)iSize, ref sizeofRead);
                         if (ftStatus == FT4222_STATUS.FT4222_OK)
                         {
-                            arrayOfTriggerEvents = (GPIO_Trigger[])Marshal.PtrToStructure(ptrArrayOfTriggerEvents, typeof(GPIO_Trigger[]));
+                            for (int i = 0; i < sizeofRead / sizeof(int); i++)
+                                arrayOfTriggerEvents[i] = (GPIO_Trigger)Marshal.ReadInt32(ptrArrayOfTriggerEvents, i * sizeof(int));
                         }
                     }
                 }
