@@ -48,7 +48,7 @@ namespace FTD2XX_NET
         private const uint FT_OPEN_BY_DESCRIPTION = 2;
         private const uint FT_OPEN_BY_LOCATION = 4;
 
-        protected string FTD2XXFilename = "FTD2XX.DLL";
+        private const string FTD2XXFilename = "FTD2XX.DLL";
         /// <summary>
         /// The handle of the open device. It stays IntPtr.Zero until an Open call succeeds and
         /// goes back to IntPtr.Zero on Close.
