@@ -19,13 +19,14 @@ void *LoadLibrary(const char *dllToLoad)
     return module;
 }
 
+/* A null module fails here, as on Windows; dlsym would search every loaded library. */
 void *GetProcAddress(void *hModule, const char *procedureName)
 {
-    return dlsym(hModule, procedureName);
+    return hModule ? dlsym(hModule, procedureName) : NULL;
 }
 
-/* Nonzero on success, as Windows' BOOL. */
+/* Nonzero on success, as Windows' BOOL. A null module fails; dlclose would crash on it. */
 int FreeLibrary(void *hModule)
 {
-    return dlclose(hModule) == 0;
+    return hModule && dlclose(hModule) == 0;
 }

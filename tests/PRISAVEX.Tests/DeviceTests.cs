@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using PRISAVEX;
 using Xunit;
 using static FTD2XX_NET.FTDI;
@@ -47,6 +48,15 @@ namespace PRISAVEX.Tests
             FT4222_ClockRate clock = FT4222_ClockRate.SYS_CLK_60;
             Assert.Equal(FT4222_STATUS.FT4222_OTHER_ERROR, new GARTABEX().FT4222_GetClock(ref clock));
 
+            UseWithoutLibrary();
+            // Its finalizers free a library that was never loaded, which must fail quietly.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void UseWithoutLibrary()
+        {
             var noLibrary = new GARTABEX("");
             FT4222_Version version = new FT4222_Version();
             Assert.Equal(FT4222_STATUS.FT4222_NOT_SUPPORTED, noLibrary.FT4222_GetVersion(ref version));
