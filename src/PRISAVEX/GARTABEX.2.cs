@@ -1245,6 +1245,7 @@ namespace PRISAVEX
                                 arrayOfTriggerEvents[i] = (GPIO_Trigger)Marshal.ReadInt32(ptrArrayOfTriggerEvents, i * sizeof(int));
                         }
                     }
+                    Marshal.FreeHGlobal(ptrArrayOfTriggerEvents);
                 }
             }
             return (ftStatus);
