@@ -78,8 +78,7 @@ typedef struct
     queue i2c_slave_rx;
     /* GPIO: port 0 is wired to port 1, port 2 to port 3. Each port queues its trigger events. */
     int gpio_direction[4], gpio_level[4], gpio_trigger[4];
-    uint32_t gpio_events[4][64];
-    size_t gpio_event_count[4];
+    queue gpio_events[4];
     int gpio_wave_form_mode;
 } device;
 
@@ -569,8 +568,8 @@ static int gpio_level(device *h, int port)
 
 static void gpio_queue(device *h, int port, uint32_t trigger)
 {
-    if ((h->gpio_trigger[port] & trigger) && h->gpio_event_count[port] < 64)
-        h->gpio_events[port][h->gpio_event_count[port]++] = trigger;
+    if (h->gpio_trigger[port] & trigger)
+        queue_put(&h->gpio_events[port], (const uint8_t *)&trigger, sizeof trigger);
 }
 
 int FT4222_GPIO_Init(device *h, const int *gpioDir)
@@ -582,7 +581,7 @@ int FT4222_GPIO_Init(device *h, const int *gpioDir)
         h->gpio_direction[port] = gpioDir[port];
         h->gpio_level[port] = 0;
         h->gpio_trigger[port] = 0;
-        h->gpio_event_count[port] = 0;
+        h->gpio_events[port].length = 0;
     }
     return FT4222_OK;
 }
@@ -623,7 +622,7 @@ int FT4222_GPIO_SetInputTrigger(device *h, int port, int trigger)
 int FT4222_GPIO_GetTriggerStatus(device *h, int port, uint16_t *queueSize)
 {
     GPIO_PORT(h, port)
-    *queueSize = (uint16_t)(h->gpio_event_count[port] * sizeof(uint32_t));
+    *queueSize = (uint16_t)h->gpio_events[port].length;
     return FT4222_OK;
 }
 
@@ -631,13 +630,8 @@ int FT4222_GPIO_GetTriggerStatus(device *h, int port, uint16_t *queueSize)
 int FT4222_GPIO_ReadTriggerQueue(device *h, int port, uint32_t *events, uint16_t readSize, uint16_t *sizeofRead)
 {
     GPIO_PORT(h, port)
-    size_t count = readSize / sizeof(uint32_t), *stored = &h->gpio_event_count[port];
-    if (count > *stored)
-        count = *stored;
-    memcpy(events, h->gpio_events[port], count * sizeof(uint32_t));
-    memmove(h->gpio_events[port], h->gpio_events[port] + count, (*stored - count) * sizeof(uint32_t));
-    *stored -= count;
-    *sizeofRead = (uint16_t)(count * sizeof(uint32_t));
+    size_t whole_events = readSize / sizeof(uint32_t) * sizeof(uint32_t);
+    *sizeofRead = (uint16_t)queue_take(&h->gpio_events[port], (uint8_t *)events, whole_events);
     return FT4222_OK;
 }
 
