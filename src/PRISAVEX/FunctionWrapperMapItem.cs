@@ -32,11 +32,11 @@ namespace PRISAVEX
         }
         catch (Exception ex)
         {
-          Console.WriteLine(string.Format("GetDelegateForFunctionPointer(...): Failed to get delegate for {0} function from library. Exception: {1}", (object) this.FunctionName, (object) ex.Message));
+          Console.WriteLine(string.Format("GetDelegateForFunctionPointer(...): Failed to get delegate for {0} function from library. Exception: {1}", this.FunctionName, ex.Message));
         }
       }
-      else if (this.FunctionPointer == IntPtr.Zero)
-        Console.WriteLine(string.Format("GetProcAddress(...) Failed to get function pointer for {0} function from library.", (object) this.FunctionName));
+      else
+        Console.WriteLine(string.Format("GetProcAddress(...) Failed to get function pointer for {0} function from library.", this.FunctionName));
       return functionDelegate;
     }
   }

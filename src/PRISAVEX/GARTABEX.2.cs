@@ -364,7 +364,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_UnInitialize", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_UnInitialize del_FT4222_UnInitialize = (tFT_FT4222_UnInitialize)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_UnInitialize>();
+                tFT_FT4222_UnInitialize del_FT4222_UnInitialize = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_UnInitialize>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_UnInitialize(ftHandle);
@@ -379,7 +379,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SetClock", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SetClock del_FT4222_SetClock = (tFT_FT4222_SetClock)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetClock>();
+                tFT_FT4222_SetClock del_FT4222_SetClock = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetClock>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SetClock(ftHandle, clk);
@@ -394,7 +394,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GetClock", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GetClock del_FT4222_GetClock = (tFT_FT4222_GetClock)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetClock>();
+                tFT_FT4222_GetClock del_FT4222_GetClock = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetClock>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // clk is written only by the native call. When no call is made it keeps the
@@ -411,7 +411,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SetWakeUpInterrupt", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SetWakeUpInterrupt del_FT4222_SetWakeUpInterrupt = (tFT_FT4222_SetWakeUpInterrupt)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetWakeUpInterrupt>();
+                tFT_FT4222_SetWakeUpInterrupt del_FT4222_SetWakeUpInterrupt = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetWakeUpInterrupt>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SetWakeUpInterrupt(ftHandle, enable);
@@ -426,7 +426,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SetInterruptTrigger", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SetInterruptTrigger del_FT4222_SetInterruptTrigger = (tFT_FT4222_SetInterruptTrigger)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetInterruptTrigger>();
+                tFT_FT4222_SetInterruptTrigger del_FT4222_SetInterruptTrigger = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetInterruptTrigger>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SetInterruptTrigger(ftHandle, trigger);
@@ -441,7 +441,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SetSuspendOut", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SetSuspendOut del_FT4222_SetSuspendOut = (tFT_FT4222_SetSuspendOut)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetSuspendOut>();
+                tFT_FT4222_SetSuspendOut del_FT4222_SetSuspendOut = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetSuspendOut>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SetSuspendOut(ftHandle, enable);
@@ -456,7 +456,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GetMaxTransferSize", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GetMaxTransferSize del_FT4222_GetMaxTransferSize = (tFT_FT4222_GetMaxTransferSize)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetMaxTransferSize>();
+                tFT_FT4222_GetMaxTransferSize del_FT4222_GetMaxTransferSize = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetMaxTransferSize>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_GetMaxTransferSize(ftHandle, ref maxSize);
@@ -471,7 +471,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SetEventNotification", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SetEventNotification del_FT4222_SetEventNotification = (tFT_FT4222_SetEventNotification)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetEventNotification>();
+                tFT_FT4222_SetEventNotification del_FT4222_SetEventNotification = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SetEventNotification>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SetEventNotification(ftHandle, mask, param);
@@ -492,7 +492,7 @@ namespace PRISAVEX
                 FunctionWrapperMapItem functionWrapperMapItem = null;
                 if (m_FunctionWrapperMap.TryGetValue("FT4222_GetVersion", out functionWrapperMapItem) == true)
                 {
-                    tFT_FT4222_GetVersion del_FT4222_GetVersion = (tFT_FT4222_GetVersion)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetVersion>();
+                    tFT_FT4222_GetVersion del_FT4222_GetVersion = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GetVersion>();
                     if (ftHandle != IntPtr.Zero)
                     {
                         // version is written only by the native call. When no call is made it
@@ -514,7 +514,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_ChipReset", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_ChipReset del_FT4222_ChipReset = (tFT_FT4222_ChipReset)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_ChipReset>();
+                tFT_FT4222_ChipReset del_FT4222_ChipReset = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_ChipReset>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_ChipReset(ftHandle);
@@ -535,7 +535,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_Init", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_Init del_FT4222_SPIMaster_Init = (tFT_FT4222_SPIMaster_Init)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_Init>();
+                tFT_FT4222_SPIMaster_Init del_FT4222_SPIMaster_Init = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_Init>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPIMaster_Init(ftHandle, ioTransmissionLines, clockDevider, clockPolarity, clockPhase, ssoMap);
@@ -550,7 +550,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_SetLines", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_SetLines del_FT4222_SPIMaster_SetLines = (tFT_FT4222_SPIMaster_SetLines)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SetLines>();
+                tFT_FT4222_SPIMaster_SetLines del_FT4222_SPIMaster_SetLines = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SetLines>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPIMaster_SetLines(ftHandle, spiMode);
@@ -570,7 +570,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_SingleRead", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_SingleRead del_FT4222_SPIMaster_SingleRead = (tFT_FT4222_SPIMaster_SingleRead)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleRead>();
+                tFT_FT4222_SPIMaster_SingleRead del_FT4222_SPIMaster_SingleRead = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleRead>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     bufferToRead = new byte[bufferSize];
@@ -586,7 +586,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_SingleWrite", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_SingleWrite del_FT4222_SPIMaster_SingleWrite = (tFT_FT4222_SPIMaster_SingleWrite)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleWrite>();
+                tFT_FT4222_SPIMaster_SingleWrite del_FT4222_SPIMaster_SingleWrite = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleWrite>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // The size comes from the array length truncated to UInt16, so 70000 bytes
@@ -606,16 +606,13 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_SingleReadWrite", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_SingleReadWrite del_FT4222_SPIMaster_SingleReadWrite = (tFT_FT4222_SPIMaster_SingleReadWrite)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleReadWrite>();
+                tFT_FT4222_SPIMaster_SingleReadWrite del_FT4222_SPIMaster_SingleReadWrite = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_SingleReadWrite>();
                 if (ftHandle != IntPtr.Zero)
                 { 
                     // This is reset before the length check, so a rejected call reports zero bytes
                     // moved.
                     sizeTransferred = 0;
-#pragma warning disable IDE0059
                     int size = bufferToWrite.Length;
-                    byte[] result = new byte[size];
-#pragma warning restore IDE0059
                     // This check comes before bufferToWrite[0] is indexed, so an empty write
                     // buffer returns FT4222_INVALID_ARGS instead of throwing
                     // IndexOutOfRangeException.
@@ -638,7 +635,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPIMaster_MultiReadWrite", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPIMaster_MultiReadWrite del_FT4222_SPIMaster_MultiReadWrite = (tFT_FT4222_SPIMaster_MultiReadWrite)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_MultiReadWrite>();
+                tFT_FT4222_SPIMaster_MultiReadWrite del_FT4222_SPIMaster_MultiReadWrite = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPIMaster_MultiReadWrite>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // readBuffer is sized to exactly multiReadBytes, so multiReadBytes 0 makes it
@@ -658,7 +655,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPISlave_Init", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPISlave_Init del_FT4222_SPISlave_Init = (tFT_FT4222_SPISlave_Init)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_Init>();
+                tFT_FT4222_SPISlave_Init del_FT4222_SPISlave_Init = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_Init>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPISlave_Init(ftHandle);
@@ -673,7 +670,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPISlave_InitEx", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPISlave_InitEx del_FT4222_SPISlave_InitEx = (tFT_FT4222_SPISlave_InitEx)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_InitEx>();
+                tFT_FT4222_SPISlave_InitEx del_FT4222_SPISlave_InitEx = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_InitEx>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPISlave_InitEx(ftHandle, protocolOpt);
@@ -687,7 +684,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPISlave_SetMode", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPISlave_SetMode del_FT4222_SPISlave_SetMode = (tFT_FT4222_SPISlave_SetMode)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_SetMode>();
+                tFT_FT4222_SPISlave_SetMode del_FT4222_SPISlave_SetMode = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_SetMode>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPISlave_SetMode(ftHandle, clockPolarity, clockPhase);
@@ -797,7 +794,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPISlave_RxQuickResponse", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPISlave_RxQuickResponse del_FT4222_SPISlave_RxQuickResponse = (tFT_FT4222_SPISlave_RxQuickResponse)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_RxQuickResponse>();
+                tFT_FT4222_SPISlave_RxQuickResponse del_FT4222_SPISlave_RxQuickResponse = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPISlave_RxQuickResponse>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPISlave_RxQuickResponse(ftHandle, enable);
@@ -812,7 +809,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPI_Reset", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPI_Reset del_FT4222_SPI_Reset = (tFT_FT4222_SPI_Reset)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_Reset>();
+                tFT_FT4222_SPI_Reset del_FT4222_SPI_Reset = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_Reset>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPI_Reset(ftHandle);
@@ -830,7 +827,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPI_ResetTransaction", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPI_ResetTransaction del_FT4222_SPI_ResetTransaction = (tFT_FT4222_SPI_ResetTransaction)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_ResetTransaction>();
+                tFT_FT4222_SPI_ResetTransaction del_FT4222_SPI_ResetTransaction = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_ResetTransaction>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPI_ResetTransaction(ftHandle, spiIdx);
@@ -847,7 +844,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_SPI_SetDrivingStrength", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_SPI_SetDrivingStrength del_FT4222_SPI_SetDrivingStrength = (tFT_FT4222_SPI_SetDrivingStrength)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_SetDrivingStrength>();
+                tFT_FT4222_SPI_SetDrivingStrength del_FT4222_SPI_SetDrivingStrength = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_SPI_SetDrivingStrength>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_SPI_SetDrivingStrength(ftHandle, clkStrength, ioStrength, ssoStregth);
@@ -865,7 +862,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_Init", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_Init del_FT4222_I2CMaster_Init = (tFT_FT4222_I2CMaster_Init)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Init>();
+                tFT_FT4222_I2CMaster_Init del_FT4222_I2CMaster_Init = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Init>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // kbps is passed unchanged, and the wrapper does no range check on it.
@@ -881,7 +878,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_Read", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_Read del_FT4222_I2CMaster_Read = (tFT_FT4222_I2CMaster_Read)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Read>();
+                tFT_FT4222_I2CMaster_Read del_FT4222_I2CMaster_Read = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Read>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     bufferToRead = new byte[bufferSize];
@@ -897,7 +894,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_Write", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_Write del_FT4222_I2CMaster_Write = (tFT_FT4222_I2CMaster_Write)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Write>();
+                tFT_FT4222_I2CMaster_Write del_FT4222_I2CMaster_Write = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Write>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // bufferToWrite.Length is truncated to UInt16, so 65536 bytes becomes 0. An
@@ -917,7 +914,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_ReadEx", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_ReadEx del_FT4222_I2CMaster_ReadEx = (tFT_FT4222_I2CMaster_ReadEx)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_ReadEx>();
+                tFT_FT4222_I2CMaster_ReadEx del_FT4222_I2CMaster_ReadEx = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_ReadEx>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     bufferToRead = new byte[bufferSize];
@@ -937,7 +934,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_WriteEx", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_WriteEx del_FT4222_I2CMaster_WriteEx = (tFT_FT4222_I2CMaster_WriteEx)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_WriteEx>();
+                tFT_FT4222_I2CMaster_WriteEx del_FT4222_I2CMaster_WriteEx = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_WriteEx>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // The flag cast and the UInt16 length truncation work as in ReadEx and Write.
@@ -954,7 +951,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_Reset", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_Reset del_FT4222_I2CMaster_Reset = (tFT_FT4222_I2CMaster_Reset)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Reset>();
+                tFT_FT4222_I2CMaster_Reset del_FT4222_I2CMaster_Reset = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_Reset>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CMaster_Reset(ftHandle);
@@ -972,7 +969,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CMaster_GetStatus", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CMaster_GetStatus del_FT4222_I2CMaster_GetStatus = (tFT_FT4222_I2CMaster_GetStatus)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_GetStatus>();
+                tFT_FT4222_I2CMaster_GetStatus del_FT4222_I2CMaster_GetStatus = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CMaster_GetStatus>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CMaster_GetStatus(ftHandle, ref controllerStatus);
@@ -987,7 +984,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_Init", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_Init del_FT4222_I2CSlave_Init = (tFT_FT4222_I2CSlave_Init)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Init>();
+                tFT_FT4222_I2CSlave_Init del_FT4222_I2CSlave_Init = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Init>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_Init(ftHandle);
@@ -1002,7 +999,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_Reset", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_Reset del_FT4222_I2CSlave_Reset = (tFT_FT4222_I2CSlave_Reset)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Reset>();
+                tFT_FT4222_I2CSlave_Reset del_FT4222_I2CSlave_Reset = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Reset>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_Reset(ftHandle);
@@ -1017,7 +1014,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_GetAddress", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_GetAddress del_FT4222_I2CSlave_GetAddress = (tFT_FT4222_I2CSlave_GetAddress)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_GetAddress>();
+                tFT_FT4222_I2CSlave_GetAddress del_FT4222_I2CSlave_GetAddress = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_GetAddress>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_GetAddress(ftHandle, ref addr);
@@ -1031,7 +1028,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_SetAddress", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_SetAddress del_FT4222_I2CSlave_SetAddress = (tFT_FT4222_I2CSlave_SetAddress)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetAddress>();
+                tFT_FT4222_I2CSlave_SetAddress del_FT4222_I2CSlave_SetAddress = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetAddress>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_SetAddress(ftHandle, addr);
@@ -1050,7 +1047,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_GetRxStatus", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_GetRxStatus del_FT4222_I2CSlave_GetRxStatus = (tFT_FT4222_I2CSlave_GetRxStatus)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_GetRxStatus>();
+                tFT_FT4222_I2CSlave_GetRxStatus del_FT4222_I2CSlave_GetRxStatus = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_GetRxStatus>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_GetRxStatus(ftHandle, ref pRxSize);
@@ -1065,7 +1062,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_Read", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_Read del_FT4222_I2CSlave_Read = (tFT_FT4222_I2CSlave_Read)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Read>();
+                tFT_FT4222_I2CSlave_Read del_FT4222_I2CSlave_Read = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Read>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // As in the master read, a new array of bufferSize bytes replaces the caller's
@@ -1083,7 +1080,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_Write", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_Write del_FT4222_I2CSlave_Write = (tFT_FT4222_I2CSlave_Write)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Write>();
+                tFT_FT4222_I2CSlave_Write del_FT4222_I2CSlave_Write = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_Write>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // The length is cut to UInt16 as in the master write. An empty array throws
@@ -1100,7 +1097,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_SetClockStretch", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_SetClockStretch del_FT4222_I2CSlave_SetClockStretch = (tFT_FT4222_I2CSlave_SetClockStretch)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetClockStretch>();
+                tFT_FT4222_I2CSlave_SetClockStretch del_FT4222_I2CSlave_SetClockStretch = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetClockStretch>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_SetClockStretch(ftHandle, enable);
@@ -1114,7 +1111,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_I2CSlave_SetRespWord", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_I2CSlave_SetRespWord del_FT4222_I2CSlave_SetRespWord = (tFT_FT4222_I2CSlave_SetRespWord)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetRespWord>();
+                tFT_FT4222_I2CSlave_SetRespWord del_FT4222_I2CSlave_SetRespWord = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_I2CSlave_SetRespWord>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_I2CSlave_SetRespWord(ftHandle, responseWord);
@@ -1135,7 +1132,7 @@ namespace PRISAVEX
             if (gpioDirections.Length != 4) { return FT4222_STATUS.FT4222_INVALID_ARGS; }
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_Init", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_Init del_FT4222_GPIO_Init = (tFT_FT4222_GPIO_Init)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Init>();
+                tFT_FT4222_GPIO_Init del_FT4222_GPIO_Init = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Init>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_GPIO_Init(ftHandle, gpioDirections);
@@ -1150,7 +1147,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_Read", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_Read del_FT4222_GPIO_Read = (tFT_FT4222_GPIO_Read)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Read>();
+                tFT_FT4222_GPIO_Read del_FT4222_GPIO_Read = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Read>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     // readValue is written only by the native call. When no call is made it keeps
@@ -1167,7 +1164,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_Write", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_Write del_FT4222_GPIO_Write = (tFT_FT4222_GPIO_Write)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Write>();
+                tFT_FT4222_GPIO_Write del_FT4222_GPIO_Write = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_Write>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_GPIO_Write(ftHandle, portNum, writeValue);
@@ -1181,7 +1178,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_SetInputTrigger", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_SetInputTrigger del_FT4222_GPIO_SetInputTrigger = (tFT_FT4222_GPIO_SetInputTrigger)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_SetInputTrigger>();
+                tFT_FT4222_GPIO_SetInputTrigger del_FT4222_GPIO_SetInputTrigger = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_SetInputTrigger>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_GPIO_SetInputTrigger(ftHandle, portNum, trigger);
@@ -1198,7 +1195,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_GetTriggerStatus", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_GetTriggerStatus del_FT4222_GPIO_GetTriggerStatus = (tFT_FT4222_GPIO_GetTriggerStatus)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_GetTriggerStatus>();
+                tFT_FT4222_GPIO_GetTriggerStatus del_FT4222_GPIO_GetTriggerStatus = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_GetTriggerStatus>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     UInt16 queueSize = 0;
@@ -1225,7 +1222,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_ReadTriggerQueue", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_ReadTriggerQueue del_FT4222_GPIO_ReadTriggerQueue = (tFT_FT4222_GPIO_ReadTriggerQueue)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_ReadTriggerQueue>();
+                tFT_FT4222_GPIO_ReadTriggerQueue del_FT4222_GPIO_ReadTriggerQueue = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_ReadTriggerQueue>();
                 int countOfStoredEvents = 0;
                 ftStatus = this.FT4222_GPIO_GetTriggerEventsCount(portNum, ref countOfStoredEvents);
                 arrayOfTriggerEvents = new GPIO_Trigger[countOfStoredEvents];
@@ -1257,7 +1254,7 @@ namespace PRISAVEX
             FunctionWrapperMapItem functionWrapperMapItem = null;
             if (m_FunctionWrapperMap.TryGetValue("FT4222_GPIO_SetWaveFormMode", out functionWrapperMapItem) == true)
             {
-                tFT_FT4222_GPIO_SetWaveFormMode del_FT4222_GPIO_SetWaveFormMode = (tFT_FT4222_GPIO_SetWaveFormMode)functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_SetWaveFormMode>();
+                tFT_FT4222_GPIO_SetWaveFormMode del_FT4222_GPIO_SetWaveFormMode = functionWrapperMapItem.GetFunctionDelegate<tFT_FT4222_GPIO_SetWaveFormMode>();
                 if (ftHandle != IntPtr.Zero)
                 {
                     ftStatus = del_FT4222_GPIO_SetWaveFormMode(ftHandle, enable);

@@ -252,20 +252,11 @@ namespace PRISAVEX
 
             /// <summary>
             /// GetDelegateForFunctionPointer throws ArgumentException unless T is a non-generic
-            /// delegate type. Convert.ChangeType then returns the delegate unchanged, because its
-            /// type already equals T. Exceptions are rethrown as they are.
+            /// delegate type, and the exception reaches the caller as it is.
             /// </summary>
             public T GetFunctionDelegate<T>()
             {
-                try
-                {
-                    var functionDelegate = Marshal.GetDelegateForFunctionPointer(UnManagedFunction, typeof(T));
-                    return (T)Convert.ChangeType(functionDelegate, typeof(T));
-                }
-                catch
-                {
-                    throw;
-                }
+                return (T)(object)Marshal.GetDelegateForFunctionPointer(UnManagedFunction, typeof(T));
             }
         }
 
