@@ -23,7 +23,7 @@ namespace PRISAVEX
         /// directly instead of going through the map. They stay IntPtr.Zero when the library or the
         /// export is missing.
         /// </summary>
-        IntPtr pFT_GetRxStatus = IntPtr.Zero;
+        IntPtr pFT_SPISlave_GetRxStatus = IntPtr.Zero;
         IntPtr pFT_SPISlave_Read = IntPtr.Zero;
         IntPtr pFT_SPISlave_Write = IntPtr.Zero;
         /// <summary>
@@ -169,7 +169,7 @@ namespace PRISAVEX
 
             // These three exports are also in the map above. The SPI slave GetRxStatus, Read and
             // Write wrappers read these separate fields, so both sets must be filled here.
-            pFT_GetRxStatus = GetProcAddress(hLibFT4222DLL, "FT4222_SPISlave_GetRxStatus");
+            pFT_SPISlave_GetRxStatus = GetProcAddress(hLibFT4222DLL, "FT4222_SPISlave_GetRxStatus");
             pFT_SPISlave_Read = GetProcAddress(hLibFT4222DLL, "FT4222_SPISlave_Read");
             pFT_SPISlave_Write = GetProcAddress(hLibFT4222DLL, "FT4222_SPISlave_Write");
         }
@@ -705,10 +705,10 @@ namespace PRISAVEX
             try
             {
                 if (hLibFT4222DLL == IntPtr.Zero) { return ftStatus; }
-                if (pFT_GetRxStatus != IntPtr.Zero)
+                if (pFT_SPISlave_GetRxStatus != IntPtr.Zero)
                 {
                     tFT_FT4222_SPISlave_GetRxStatus del_FT4222_SPISlave_GetRxStatus = (tFT_FT4222_SPISlave_GetRxStatus)
-                            Marshal.GetDelegateForFunctionPointer(pFT_GetRxStatus, typeof(tFT_FT4222_SPISlave_GetRxStatus));
+                            Marshal.GetDelegateForFunctionPointer(pFT_SPISlave_GetRxStatus, typeof(tFT_FT4222_SPISlave_GetRxStatus));
                     if (ftHandle != IntPtr.Zero)
                     {
                         ftStatus = del_FT4222_SPISlave_GetRxStatus(ftHandle, ref pRxSize);
